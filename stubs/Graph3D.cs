@@ -110,11 +110,25 @@ public class Object3DT<T> : Object3D where T : Object3DT<T>
     }
 }
 
-public class RectangleT : Object3DT<RectangleT> { }
-public class CubeT : Object3DT<CubeT> { }
-public class CylinderT : Object3DT<CylinderT> { }
-public class BoxT : Object3DT<BoxT> { }
-public class FileModelT : Object3DT<FileModelT> { }
+public class RectangleT : Object3DT<RectangleT>
+{
+}
+
+public class CubeT : Object3DT<CubeT>
+{
+}
+
+public class CylinderT : Object3DT<CylinderT>
+{
+}
+
+public class BoxT : Object3DT<BoxT>
+{
+}
+
+public class FileModelT : Object3DT<FileModelT>
+{
+}
 
 public static class Graph3D
 {

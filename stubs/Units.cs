@@ -5,8 +5,13 @@ namespace PABCSystem_implementation______
 {
     public static class PABCSystem_implementation______
     {
-        public static void tm() { }
-        public static void tn() { }
+        public static void tm()
+        {
+        }
+
+        public static void tn()
+        {
+        }
     }
 }
 
@@ -14,7 +19,9 @@ namespace PABCExtensions_implementation______
 {
     public static class PABCExtensions_implementation______
     {
-        public static void tt() { }
+        public static void tt()
+        {
+        }
     }
 }
 
@@ -22,8 +29,13 @@ namespace GraphWPFBase_implementation______
 {
     public static class GraphWPFBase_implementation______
     {
-        public static void tw() { }
-        public static void tx() { }
+        public static void tw()
+        {
+        }
+
+        public static void tx()
+        {
+        }
     }
 }
 
@@ -31,8 +43,13 @@ namespace Controls_implementation______
 {
     public static class Controls_implementation______
     {
-        public static void ua() { }
-        public static void ub() { }
+        public static void ua()
+        {
+        }
+
+        public static void ub()
+        {
+        }
     }
 }
 
@@ -40,7 +57,12 @@ namespace Graph3D_implementation______
 {
     public static class Graph3D_implementation______
     {
-        public static void ue() { }
-        public static void ug() { }
+        public static void ue()
+        {
+        }
+
+        public static void ug()
+        {
+        }
     }
 }
