@@ -162,8 +162,7 @@ public partial class Program
             {
                 kolEmpty++;
                 int nr = PABCSystem.PABCSystem.Random(k) + 1; // выбираем случайное направление
-                var o = direction[nr];
-                switch (o)
+                switch (direction[nr])
                 {
                     case (2): // идём вниз
                     {
@@ -457,7 +456,7 @@ public partial class Program
             }
         }
         boy.Rotate(Graph3D.Graph3D.V3D(0, 1, 0), 90 * shr);
-        if(coinsPos.Contains(System.Tuple.Create(lastCell.Item1, lastCell.Item2)))
+        if(coinsPos.Contains(lastCell))
         {
             spMoneta.Play();
             for (int i = 0; i <= coins.Count-1; i++)
@@ -465,7 +464,7 @@ public partial class Program
                 var c = coins[i];
                 if (c.X == lastCell.Item1 && c.Y == lastCell.Item2)
                 {
-                    coinsPos.Remove(System.Tuple.Create(lastCell.Item1, lastCell.Item2));
+                    coinsPos.Remove(lastCell);
                     c.Destroy();
                     foundCoins++;
                     flgKey = foundCoins == totalCoins;
@@ -486,9 +485,7 @@ public partial class Program
     
     public static void HandleKeyDown(System.Windows.Input.Key pressedKey)
     {
-        System.Windows.Input.Key key;
-        key = pressedKey;
-        switch (key)
+        switch (pressedKey)
         {
             case System.Windows.Input.Key.Left:
             {
@@ -515,12 +512,9 @@ public partial class Program
     
     public static void HandleMouseDown(double mouseX, double mouseY, int mouseButton)
     {
-        double x = mouseX;
-        double y = mouseY;
-        int btn = mouseButton;
-        if (btn != 1)
+        if (mouseButton != 1)
             return; // только ЛКМ
-        var obj = Graph3D.Graph3D.FindNearestObject(x, y);
+        var obj = Graph3D.Graph3D.FindNearestObject(mouseX, mouseY);
         if (obj == imageWin) NewGame();
     }
     
