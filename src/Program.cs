@@ -113,8 +113,8 @@ public partial class Program
             }
         }
         int x, y;
-        x = 1;
-        y = 19;
+        x = START_COL;
+        y = START_ROW;
         cells[x, y].Color = System.Windows.Media.Colors.Red;
         do
         {
@@ -135,28 +135,28 @@ public partial class Program
             if ((y > 1) && (labyrinth[x, y] == WALL) && (labyrinth[x, y - 1] == EMPTY))
             {
                 k = k + 1;
-                direction[k] = 2; // можно идти вниз
+                direction[k] = DOWN; // можно идти вниз
             }
             x = currentLoc / 1000 + 1;
             y = currentLoc % 1000;
             if ((x < 19) && (labyrinth[x, y] == WALL) && (labyrinth[x + 1, y] == EMPTY))
             {
                 k = k + 1;
-                direction[k] = 1; // можно идти вправо
+                direction[k] = RIGHT; // можно идти вправо
             }
             x = currentLoc / 1000;
             y = currentLoc % 1000 + 1;
             if ((y < 19) && (labyrinth[x, y] == WALL) && (labyrinth[x, y + 1] == EMPTY))
             {
                 k = k + 1;
-                direction[k] = 0; // можно идти вверх
+                direction[k] = UP; // можно идти вверх
             }
             x = currentLoc / 1000 - 1;
             y = currentLoc % 1000;
             if ((x > 1) && (labyrinth[x, y] == WALL) && (labyrinth[x - 1, y] == EMPTY))
             {
                 k = k + 1;
-                direction[k] = 3; // можно идти влево
+                direction[k] = LEFT; // можно идти влево
             }
             if (k > 0)
             {
@@ -164,7 +164,7 @@ public partial class Program
                 int nr = PABCSystem.PABCSystem.Random(k) + 1; // выбираем случайное направление
                 switch (direction[nr])
                 {
-                    case (2): // идём вниз
+                    case DOWN: // идём вниз
                     {
                         x = currentLoc / 1000;
                         y = currentLoc % 1000 - 1;
@@ -174,7 +174,7 @@ public partial class Program
                         _stack.Push(x * 1000 + y - 1);
                         break;
                     }
-                    case (1): // идём вправо
+                    case RIGHT: // идём вправо
                     {
                         x = currentLoc / 1000 + 1;
                         y = currentLoc % 1000;
@@ -184,7 +184,7 @@ public partial class Program
                         _stack.Push((x + 1) * 1000 + y);
                         break;
                     }
-                    case (0): // идём вверх
+                    case UP: // идём вверх
                     {
                         x = currentLoc / 1000;
                         y = currentLoc % 1000 + 1;
@@ -194,7 +194,7 @@ public partial class Program
                         _stack.Push(x * 1000 + y + 1);
                         break;
                     }
-                    case (3): // идём влево
+                    case LEFT: // идём влево
                     {
                         x = currentLoc / 1000 - 1;
                         y = currentLoc % 1000;
@@ -348,11 +348,11 @@ public partial class Program
         }
         MakeLabyrinth(); // формирование лабиринта
         playerPath.Clear(); 
-        playerPath.Add(System.Tuple.Create(1, 19));
-        lastCell = System.Tuple.Create(1, 19); 
-        boy.Position = Graph3D.Graph3D.P3D(1,19,0);
-        int s = lastDir - 1;
-        lastDir = 1;
+        playerPath.Add(System.Tuple.Create(START_COL, START_ROW));
+        lastCell = System.Tuple.Create(START_COL, START_ROW); 
+        boy.Position = Graph3D.Graph3D.P3D(START_COL,START_ROW,0);
+        int s = lastDir - RIGHT;
+        lastDir = RIGHT;
         boy.Rotate(Graph3D.Graph3D.V3D(0, 1, 0), 90 * s);
         nMoves = 0;
         PrintInfo(); // выводим информацию о пути
